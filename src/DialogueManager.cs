@@ -157,6 +157,7 @@ public class DialogueManager : MonoBehaviour
         {
             sequence.Add(sequence[sequence.Count - 1].followUp[index]);
         }
+        currentSelection.likeAmount += sequence[sequence.Count - 1].likeAdjustment;
 
         if (sequence[sequence.Count - 1].triggersDate)
         {
