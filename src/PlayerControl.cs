@@ -31,6 +31,11 @@ public class PlayerControl : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D col)
     {
+        if (lesbian == null && !col.GetComponent<SceneLesbian>())
+        {
+            return;
+        }
+
         indicator.SetActive(true);
         if (col.GetComponent<SceneLesbian>())
         {
