@@ -13,8 +13,7 @@ public class AppProfilePopup : MonoBehaviour
         displayPic.sprite = les.displayPic;
         bioText.text = les.Bio();
 
-        float cameraMid = 0;
-        cameraMid = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width/2, 0, 0)).x;
+        float cameraMid = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width/2, 0, 0)).x;
         float playerX = player.position.x;
        
         // Puts the card on the side away from the player: right when the player is left of the
