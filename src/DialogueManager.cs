@@ -101,7 +101,7 @@ public class DialogueManager : MonoBehaviour
                             bubble.AddComponent<IndexContainer>().index = i;
 
                             Button button = bubble.AddComponent<Button>();
-                            button.GetComponent<Button>().onClick.AddListener(GetComponent<AudioSource>().Play);
+                            button.onClick.AddListener(GetComponent<AudioSource>().Play);
                             button.onClick.AddListener(() => ChatBubbleInteract(bubble.GetComponent<IndexContainer>().index));
                         }
                     }
@@ -137,7 +137,7 @@ public class DialogueManager : MonoBehaviour
 
                 Button button = bubble.AddComponent<Button>();
                 bubble.AddComponent<IndexContainer>().index = i;
-                button.GetComponent<Button>().onClick.AddListener(GetComponent<AudioSource>().Play);
+                button.onClick.AddListener(GetComponent<AudioSource>().Play);
                 button.onClick.AddListener(() => ChatBubbleInteract(bubble.GetComponent<IndexContainer>().index));
             }
         }
