@@ -116,10 +116,10 @@ public class DialogueManager : MonoBehaviour
                 ClearDialogueOptions();
                 GameObject bubble = Instantiate(chatBubble);
                 bubble.transform.SetParent(chatWindow.transform, false);
-                ChatBubble text = bubble.GetComponent<ChatBubble>();
-                text.content = currentSelection.breakupMessage;
-                text.bubblePlacement = Placement.LeftSide;
-                text.Init();
+                ChatBubble breakupChatBubble = bubble.GetComponent<ChatBubble>();
+                breakupChatBubble.content = currentSelection.breakupMessage;
+                breakupChatBubble.bubblePlacement = Placement.LeftSide;
+                breakupChatBubble.Init();
             }
         }
         else
@@ -175,17 +175,17 @@ public class DialogueManager : MonoBehaviour
     {
         GameObject userBubble = Instantiate(chatBubble);
         userBubble.transform.SetParent(chatWindow.transform, false);
-        ChatBubble text1 = userBubble.GetComponent<ChatBubble>();
-        text1.content = sequence[index].option;
-        text1.bubblePlacement = Placement.RightSide;
-        text1.Init();
+        ChatBubble userChatBubble = userBubble.GetComponent<ChatBubble>();
+        userChatBubble.content = sequence[index].option;
+        userChatBubble.bubblePlacement = Placement.RightSide;
+        userChatBubble.Init();
 
         GameObject replyBubble = Instantiate(chatBubble);
         replyBubble.transform.SetParent(chatWindow.transform, false);
-        ChatBubble text2 = replyBubble.GetComponent<ChatBubble>();
-        text2.content = sequence[index].response;
-        text2.bubblePlacement = Placement.LeftSide;
-        text2.Init();
+        ChatBubble replyChatBubble = replyBubble.GetComponent<ChatBubble>();
+        replyChatBubble.content = sequence[index].response;
+        replyChatBubble.bubblePlacement = Placement.LeftSide;
+        replyChatBubble.Init();
     }
 
     public void NextDay()
