@@ -45,8 +45,8 @@ public class LesbianObject : ScriptableObject
         text += "Gender: " + gender.ToString() + lBreak;
         text += "Orientation: " + sexuality.ToString() + lBreak;
         text += "Relationship Preference: " + relationshipType.ToString() + lBreak;
-        text += activityOne.ToString() + lBreak;
-        text += activityTwo.ToString() + lBreak;
+        text += activityOne + lBreak;
+        text += activityTwo + lBreak;
         text += bio + lBreak;
 
         return text;
